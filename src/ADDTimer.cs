@@ -342,7 +342,7 @@ namespace ADDTimer
 
         private void layOutForm()
         {
-            timeLeft.Size = new Size(275, 60);
+            timeLeft.Size = new Size(275, 64);
             timeLeft.Location = new Point(10, 5);
             // Start/Stop takes 60 percent of the width and Reset the rest less margins. At a width
             // of 300 they are 180 and 100.

@@ -181,7 +181,7 @@ namespace ADDTimer
 			{
 				// Each step is set before its work starts, so the FailedSetting of a wrapped
 				// exception names the stage that threw.
-				mCurrentStep = "readFileOpen";
+				mCurrentStep = "ReadOpen";
 				using (XmlReader rXML = XmlReader.Create(mFile, rSettings))
 				{
 					//Local Variables
@@ -376,5 +376,37 @@ namespace ADDTimer
 			}
 		} //End write file
 		#endregion
+	}
+
+	/// <summary>Thrown by readFile, with FailedSetting naming the step that failed.</summary>
+	class TimerSettingsReadException : Exception
+	{
+		string mFailedSetting;
+
+		public TimerSettingsReadException(string message) : base(message)
+		{
+		}
+
+		public string FailedSetting
+		{
+			get {return mFailedSetting;}
+			set {mFailedSetting = value;}
+		}
+	}
+
+	/// <summary>Thrown by writeFile, with FailedSetting naming the step that failed.</summary>
+	class TimerSettingsWriteException : Exception
+	{
+		string mFailedSetting;
+
+		public TimerSettingsWriteException(string message) : base(message)
+		{
+		}
+
+		public string FailedSetting
+		{
+			get {return mFailedSetting;}
+			set {mFailedSetting = value;}
+		}
 	}
 }
