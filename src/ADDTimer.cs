@@ -202,7 +202,7 @@ namespace ADDTimer
             helpLauncher.SetHelpNavigator(resetTimer, HelpNavigator.Topic);         
             helpLauncher.SetHelpKeyword(timeLeft, "basicoperation.htm");
             helpLauncher.SetHelpKeyword(startStop, "basicoperation.htm");
-            helpLauncher.SetHelpKeyword(timeLeft, "basicoperation.htm");
+            helpLauncher.SetHelpKeyword(resetTimer, "basicoperation.htm");
             tmrMain = new System.Windows.Forms.Timer();
             tmrPaint = new System.Windows.Forms.Timer();
             tmrMain.Interval = 1000;
@@ -592,6 +592,10 @@ namespace ADDTimer
                 try
                 {
                     settings.writeFile();
+                    if (settings.errorExists)
+                    {
+                        MessageBox.Show("Error saving file! " + Environment.NewLine + settings.errorString, "Error Writing ATF File", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
                 }
                 catch (TimerSettingsWriteException ex)
                 {
@@ -619,7 +623,6 @@ namespace ADDTimer
                             break;
                     }
                 }
-            }
              response = MessageBox.Show("Would you like to save a shortcut for this timer?", "Save a shortcut", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
              if (response == DialogResult.Yes)
              {
@@ -647,6 +650,7 @@ namespace ADDTimer
                      MessageBox.Show("Could not save the shortcut to your desktop!", "Error saving shortcut!", MessageBoxButtons.OK, MessageBoxIcon.Error);
                  }             
              }
+            } // A cancelled save offers no shortcut, as there is no timer file for it to start.
              // Configuration mode ends after one save and the optional shortcut.
              Application.Exit();
         }

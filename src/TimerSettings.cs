@@ -59,7 +59,7 @@ namespace ADDTimer
 				}
 				else if (value.Length > 256)
 				{
-					mMessage = value.Remove(255);
+					mMessage = value.Remove(256);
 				}
 				else
 				{
@@ -300,6 +300,12 @@ namespace ADDTimer
 				exc.FailedSetting = mCurrentStep;
 				throw exc;
 			}
+			catch (DirectoryNotFoundException)
+			{
+				TimerSettingsReadException exc = new TimerSettingsReadException("The " + mFile + " settings file was not found!");
+				exc.FailedSetting = mCurrentStep;
+				throw exc;
+			}
 			catch (FormatException exc)
 			{
 				TimerSettingsReadException exc1 = new TimerSettingsReadException("Formatting Problem! " + exc.Message);
@@ -315,6 +321,9 @@ namespace ADDTimer
 			wSettings.Indent = true;
 			wSettings.IndentChars = "  ";
 			wSettings.CloseOutput = true;
+			// A new write clears the error of an earlier one.
+			mErrorExists = false;
+			mErrorString = String.Empty;
 		
 			try
 			{
@@ -351,7 +360,7 @@ namespace ADDTimer
 			catch (XmlException exc)
 			{
 				TimerSettingsWriteException exc1 = new TimerSettingsWriteException(exc.Message);
-				exc1.FailedSetting = mErrorString;
+				exc1.FailedSetting = mCurrentStep;
 				throw exc1;
 			}
 			catch (UnauthorizedAccessException ex)
@@ -370,6 +379,11 @@ namespace ADDTimer
 				mErrorString = ex.Message;	
 			}
 			catch (FileNotFoundException ex)
+			{
+				mErrorExists = true;
+				mErrorString = ex.Message;
+			}
+			catch (DirectoryNotFoundException ex)
 			{
 				mErrorExists = true;
 				mErrorString = ex.Message;

@@ -41,6 +41,7 @@ namespace ADDTimer.Tests
 		{
 			string good = "<ADDtimerSettings><message>m</message><duration>5</duration><autostart>true</autostart><speak>false</speak></ADDtimerSettings>";
 			Assert.Equal("ReadOpen", failedSetting(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".atf")));
+			Assert.Equal("ReadOpen", failedSetting(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString(), "tea.atf")));
 			Assert.Equal("ReadDuration", failedSetting(tempFile(good.Replace(">5<", ">five<"))));
 			Assert.Equal("ReadAutostart", failedSetting(tempFile(good.Replace(">true<", ">yes<"))));
 			Assert.Equal("ReadSpeak", failedSetting(tempFile(good.Replace(">false<", ">no<"))));
@@ -61,7 +62,7 @@ namespace ADDTimer.Tests
 			settings.message = "";
 			Assert.Equal("Times up.", settings.message);
 			settings.message = new string('x', 300);
-			Assert.Equal(255, settings.message.Length);
+			Assert.Equal(256, settings.message.Length);
 			settings.duration = -120;
 			Assert.Equal(120, settings.duration);
 			settings.duration = 90000;

@@ -94,6 +94,28 @@ namespace ADDTimer.Tests
 		}
 
 		[Fact]
+		public void configFormReportsAFailedSave()
+		{
+			using (Process config = startTimer(""))
+			{
+				try
+				{
+					string form = waitForWindow("Create a Timer File.*");
+					Thread.Sleep(1000);
+					click(form, 54, 142); // Save
+					waitForWindow("Save As");
+					xdotool("type \"" + Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString(), "tea") + "\"");
+					xdotool("key Return");
+					waitForWindow("Error Writing ATF File");
+				}
+				finally
+				{
+					config.Kill();
+				}
+			}
+		}
+
+		[Fact]
 		public void configFormSavesTimerFileAndShortcut()
 		{
 			string folder = Path.Combine(Path.GetTempPath(), "timer files " + Guid.NewGuid());
