@@ -370,7 +370,7 @@ namespace ADDTimer
             string[] arguments = System.Environment.GetCommandLineArgs();
             if (arguments.Length > 1 | arguments.Length < short.MaxValue)
             {
-                theArg = arguments[1].ToString();
+                theArg = arguments[1];
             }
             return theArg;
         }
@@ -658,7 +658,7 @@ namespace ADDTimer
         private void frmConfig_Load(object sender, EventArgs e)
         {
             cmdSave.Click += new EventHandler(cmdSave_Click);
-            this.Text = "Create a Timer File       v" + Application.ProductVersion.ToString();
+            this.Text = "Create a Timer File       v" + Application.ProductVersion;
             // Load runs after InitializeComponent attached the Resize handler, so this size change
             // lays the controls out again at 500 by 200.
             Size = new Size(500, 200);
