@@ -356,8 +356,7 @@ namespace ADDTimer
         {
             // TimeSpan formats as hh:mm:ss, so 90 gives "00:01:30". A full day or more adds a day
             // part: 86400 gives "1.00:00:00".
-            TimeSpan timeLeft = new TimeSpan(0, 0, timerDuration);
-            return timeLeft.ToString();
+            return new TimeSpan(0, 0, timerDuration).ToString();
         }
 
         /// <summary>
