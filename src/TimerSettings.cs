@@ -85,7 +85,7 @@ namespace ADDTimer
 				// Int32.MinValue.
 				if (answer < 86400)
 				{
-					mDuration = Math.Abs(value);
+					mDuration = answer;
 				}
 				else
 				{
