@@ -269,8 +269,8 @@ namespace ADDTimer
 						throw exc;
 					}
 
-					// Closes the root element. The speak element has no separate end read before
-					// it, so ReadString has already consumed its text.
+					// Reads the end tag of speak, where ReadString stopped. The root element's end
+					// tag is left unread, as the reader is closed next.
 					mCurrentStep = "ReadClose";
 					rXML.ReadEndElement();
 
